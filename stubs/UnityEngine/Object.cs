@@ -75,6 +75,7 @@ namespace UnityEngine
 
         public bool CompareTag(string value) => tag == value;
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component, new()
         {
