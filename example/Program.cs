@@ -42,17 +42,9 @@ static void Command(string[] words)
     Host.Frame();
 }
 
-/// <summary>An active object by name, or by a path Parent/Child.</summary>
-static GameObject Find(string path)
-{
-    var names = path.Split('/');
-    return Host.Objects.Where(g => g.activeInHierarchy && g.name == names[0])
-        .Select(g => names.Skip(1).Aggregate(g, (at, name) => Children(at).FirstOrDefault(c => c.activeInHierarchy && c.name == name)))
-        .FirstOrDefault(g => g != null) ?? throw new ArgumentException("no active object " + path);
-}
+static GameObject Find(string path) => Scenes.Find(path) ?? throw new ArgumentException("no active object " + path);
 
-static IEnumerable<GameObject> Children(GameObject g) =>
-    g == null ? Enumerable.Empty<GameObject>() : Enumerable.Range(0, g.transform.childCount).Select(i => g.transform.GetChild(i).gameObject);
+static IEnumerable<GameObject> Children(GameObject g) => Scenes.Children(g);
 
 /// <summary>A button: calls that public method of a component on the object.</summary>
 static void Click(GameObject g, string method, string argument)

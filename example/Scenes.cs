@@ -1,5 +1,6 @@
 // The example's scenes: what the game's scene files would hold, built from the game's own
 // components with their inspector fields set. No art and no game logic here.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,6 +13,18 @@ public static class Scenes
         Host.Register("GamePlay", () => GamePlay(false));
         Host.Register("GamePlay_Challenge", () => GamePlay(true));
     }
+
+    /// <summary>An active object by name, or by a path Parent/Child; null when there is none.</summary>
+    public static GameObject Find(string path)
+    {
+        var names = path.Split('/');
+        return Host.Objects.Where(g => g.activeInHierarchy && g.name == names[0])
+            .Select(g => names.Skip(1).Aggregate(g, (at, name) => Children(at).FirstOrDefault(c => c.activeInHierarchy && c.name == name)))
+            .FirstOrDefault(g => g != null);
+    }
+
+    public static IEnumerable<GameObject> Children(GameObject g) =>
+        g == null ? Enumerable.Empty<GameObject>() : Enumerable.Range(0, g.transform.childCount).Select(i => g.transform.GetChild(i).gameObject);
 
     static GameObject Make(string name, GameObject parent = null, bool active = true, string tag = "Untagged", float x = 0, float z = 0)
     {
@@ -133,6 +146,7 @@ public static class Scenes
         sounds.catchCar = Sound("CatchCar", sounds.gameObject);
         sounds.inHurry = Sound("InHurry", sounds.gameObject);
         sounds.keepQuite = Sound("KeepQuite", sounds.gameObject);
+        sounds.bikeSound = Sound("Bike", sounds.gameObject);
 
         var delegates = Make("Delegates");
         delegates.AddComponent<GameDelegates>();
@@ -200,6 +214,7 @@ public static class Scenes
         var vehicles = Make("VehicleManager").AddComponent<VehicleManagerController>();
         vehicles.rccCamera = rccCamera;
         vehicles.dashboardInputs = dashboard;
+        vehicles.arrow = arrow;
         vehicles.vehicles = new[] { Vehicle("Taxi1"), Vehicle("Taxi2"), Vehicle("Taxi3"), Vehicle("Taxi4"),
             Collider("PoliceCar", null, false, "OtherCar_Col"), Collider("SuspectCar", null, false, "OtherCar_Col") };
         vehicles.vehicles_challenge = new[] { Vehicle("Atv") };

@@ -3,13 +3,14 @@ using UnityEngine;
 public class CarOutOfSightManager : MonoBehaviour {
 
 	/// <summary>
-	/// Any collider entering, whatever its tag, cancels a pending 'lost' failure.
+	/// A car tagged OtherCar_Col coming back into sight cancels a pending 'lost' failure.
 	/// </summary>
 	public void OnTriggerEnter(Collider collider)
 	{
-		
+		if(collider.gameObject.transform.tag.Equals("OtherCar_Col"))
+		{
 			CancelInvoke("CheckDelay");
-
+		}
 	}
 	
 	public void OnTriggerExit(Collider collider)

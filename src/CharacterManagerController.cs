@@ -17,10 +17,11 @@ public class CharacterManagerController : MonoBehaviour {
 				{
 					TrafficController.StopMoving ();
 				}
-
-				// Child 0 turns on for any entering collider but turns off only when a collider
-				// not tagged Traffic exits.
-				gameObject.transform.GetChild (0).gameObject.SetActive(true);
+				else
+				{
+					// Child 0 shows while a collider not tagged Traffic is inside; its exit hides it.
+					gameObject.transform.GetChild (0).gameObject.SetActive(true);
+				}
 
 		}
 

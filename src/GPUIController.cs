@@ -114,6 +114,10 @@ public class GPUIController : MonoBehaviour {
 			}
 			ManageTimerBar(TimerUtility.SecToMin(numSecDeal));
 		}
+
+		if (fuelStart) {
+			ManageFuelBar();
+		}
 	}
 
 	public void ShowObjectiveDialog(string levelText)
@@ -552,6 +556,7 @@ public class GPUIController : MonoBehaviour {
 		if (!isTimeVideo) {
 			isTimeVideo = true;
 			levelFailDialog.SetActive (false);
+			gameControls.SetActive (true);
             // Overwrites the remaining time with 15 s, then initTimer restarts the countdown.
             showTimerBar(15);
             initTimer ();

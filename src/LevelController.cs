@@ -176,6 +176,13 @@ public class LevelController : MonoBehaviour {
             FadeInFadeOut_Effect();
             VehicleDelegates.Instance.HideBikeCustomers();
         }
+        else {
+            // Before the last customer, the next pickup marker shows, as InitLevel shows the first.
+            levelDropingPoints.SetActive (false);
+            levelPickingPoints.SetActive (true);
+            for (int i = 0; i < levelPickingPoints.transform.childCount; i++)
+                levelPickingPoints.transform.GetChild (i).gameObject.SetActive (i == currentPoint);
+        }
 	}
 
 

@@ -312,9 +312,10 @@ public class LevelSelectionController : MonoBehaviour, IGSSInAppPurchases
     public void UnlockAllButtonClicked()
     {
         buttonSound.Play();
-        // SKU index 1 is bought here whatever the mode; the challenge unlock is SKU index 3 and is
-        // handled in PurchaseSuccessful.
-        PELDERIXInAppPurchases.PurchaseItem(PELDERIXInAppPurchases.instance.SKUS[1].ID,this);
+        // SKU index 1 unlocks the career levels, index 3 the challenge levels; PurchaseSuccessful
+        // handles both.
+        int sku = PlayerPrefs.GetInt("ModeSelection") == 1 ? 3 : 1;
+        PELDERIXInAppPurchases.PurchaseItem(PELDERIXInAppPurchases.instance.SKUS[sku].ID,this);
 
     }
     #endregion
@@ -365,12 +366,14 @@ public class LevelSelectionController : MonoBehaviour, IGSSInAppPurchases
         // showing.
         LevelNo = currentLevelSelected;
         Debug.Log("LevelNo " + LevelNo);
+        ConsoliAds.onRewardedVideoAdShownEvent += PlayWatchVedioLevel;
         ConsoliPELDERIXUtills.showRewardedVideo();
     }
 
     public void PlayWatchVedioLevel()
     {
+        ConsoliAds.onRewardedVideoAdShownEvent -= PlayWatchVedioLevel;
         PlayerPrefs.SetInt("CurrentLevel", LevelNo);
-        Application.LoadLevel("Level1");
+        Application.LoadLevel("GamePlay");
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class SoundController : MonoBehaviour {
 
     public AudioSource gamePlaySound_Normal,gamePlaySound_PoliceChase,gamePlaySound_CriminalChase,
-	buttonClick, coinsound, levelCompleteSound, levelFailSound,goGoGo,catchCar,inHurry,keepQuite;
+	buttonClick, coinsound, levelCompleteSound, levelFailSound,goGoGo,catchCar,inHurry,keepQuite,bikeSound;
 
 	/// <summary>
 	/// Subscriptions are made in Start and never removed, so SoundDelegate keeps a reference to
@@ -21,6 +21,8 @@ public class SoundController : MonoBehaviour {
 		SoundDelegate.Instance.LevelFailSound += PlayLevelFail;
 		SoundDelegate.Instance.ButtonClickSound += PlayButtonClick;
 		SoundDelegate.Instance.coincollectedsound += PlayCoinsSound;
+		SoundDelegate.Instance.StopBikeSounds += StopBikeSound;
+		SoundDelegate.Instance.StartBikeSounds += PlayBikeSound;
 	}
 
 	/// <summary>
@@ -72,6 +74,16 @@ public class SoundController : MonoBehaviour {
 	public void PlayCoinsSound()
 	{
 		coinsound.Play();
+	}
+
+	public void StopBikeSound()
+	{
+		bikeSound.Stop();
+	}
+
+	public void PlayBikeSound()
+	{
+		bikeSound.Play();
 	}
 
 	public void PlayLevelComplete(bool flag)

@@ -18,7 +18,7 @@ public class VehicleManagerController : MonoBehaviour {
     private LevelModel levelModel;
     private string customerType;
     private GameObject cutScene;
-    private GameObject arrow;
+    public GameObject arrow;
     private int carHitCount;
     private bool isVehicleSet;
     [HideInInspector]
