@@ -36,13 +36,13 @@ public abstract class Play : IDisposable
 
     /// <summary>The gameplay scene of a saved level, as the level selection loads it, past its
     /// 2 s to the objective dialog.</summary>
-    protected static void StartLevel(int level, bool challenge = false, int taxi = 1)
+    protected static void StartLevel(int level, bool challenge = false, int taxi = 1, float wait = 2.02f)
     {
         PlayerPrefs.SetInt("ModeSelection", challenge ? 1 : 0);
         PlayerPrefs.SetInt(challenge ? "CurrentLevel_Challenge" : "CurrentLevel", level);
         PlayerPrefs.SetInt("CurrentTaxi", taxi);
         Host.Load(challenge ? "GamePlay_Challenge" : "GamePlay");
-        Host.Run(2f);
+        Host.Run(wait);
     }
 
     /// <summary>Dismisses the objective: the controls show and the countdown starts.</summary>
