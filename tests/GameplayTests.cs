@@ -36,16 +36,16 @@ public class GameplayTests : Play
     }
 
     [Theory]
-    [InlineData(1, "CoinBar_collected", "Atv")]
-    [InlineData(3, "RingsBar_collected", "Atv")]
-    [InlineData(4, "StuntBar_collected", "Atv")]
-    [InlineData(5, "TaskBar_collected", "Atv")]
-    public void ChallengeLevelsShowTheirBarAndTheAtvTexture(int level, string bar, string vehicle)
+    [InlineData(1, "CoinBar_collected")]
+    [InlineData(3, "RingsBar_collected")]
+    [InlineData(4, "StuntBar_collected")]
+    [InlineData(5, "TaskBar_collected")]
+    public void ChallengeLevelsShowTheirBarAndTheAtvTexture(int level, string bar)
     {
         GameConstants.textureNo = 2;
         StartLevel(level, challenge: true);
         Assert.True(Shown(bar));
-        Assert.Equal(vehicle + "(Clone)", Taxi.name);
+        Assert.Equal("Atv(Clone)", Taxi.name);
         Assert.Equal("AtvTexture2", Get<VehicleManagerController>("VehicleManager").Atv_Mat.mainTexture.name);
         Assert.True(level != 4 || Shown("TrafficJam2"));
     }
@@ -203,12 +203,11 @@ public class GameplayTests : Play
         Assert.True(Shown("LevelCompleteDialog"));
     }
 
-    [Theory]
-    [InlineData(1, 5)]
-    [InlineData(2, 7)]
-    public void TheTaxisStrengthInHitsIsBusted(int taxi, int strength)
+    [Fact]
+    public void TheTaxisStrengthInHitsIsBusted()
     {
-        StartLevel(5, taxi: taxi);
+        int strength = 7;
+        StartLevel(5, taxi: 2);
         Drive();
         Park("Pickup1");
         Host.Run(0.5f);

@@ -130,16 +130,16 @@ namespace UnityEngine
 
             foreach (var o in toDestroy.ToArray())
             {
-                var dead = o is GameObject g ? Subtree(g) : new List<GameObject>();
-                foreach (var d in dead) Destroyed(d);
+                var owner = o as GameObject ?? ((Component)o).gameObject;
+                var dead = o is GameObject ? Subtree(owner) : new List<GameObject>();
+                dead.ForEach(Destroyed);
                 o.destroyed = true;
-                var owner = (o as Component)?.gameObject ?? (GameObject)o;
-                Refresh(dead.Count > 0 ? dead : new List<GameObject> { owner });
+                Refresh(o is GameObject ? dead : new List<GameObject> { owner });
                 if (o is GameObject) owner.transform.parent = null;
                 else owner.components.Remove((Component)o);
-                objects.RemoveAll(x => x.destroyed);
-                components.RemoveAll(x => x.destroyed);
             }
+            objects.RemoveAll(x => x.destroyed);
+            components.RemoveAll(x => x.destroyed);
             toDestroy.Clear();
             invokes.RemoveAll(p => p.owner.destroyed);
             touching.RemoveAll(p => p.Item1.destroyed || p.Item2.destroyed);
