@@ -357,7 +357,7 @@ public class GameplayTests : Play
         StartLevel(2, wait: 0f);
         var car = Find("TrafficCar").transform;
         int still = 0, longest = 0;
-        for (int i = 0; i < 1400 && (i < 1250 || still > 0); i++)
+        for (int i = 0; i < 1500 && (i < 1250 || still > 0); i++)
         {
             var before = car.position;
             Host.Frame();
