@@ -2,7 +2,6 @@
 // "MainMenu", then reads commands, one a line, that stand in for the player's touches and the
 // physics (the README lists them). The end of input ends it.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -44,8 +43,6 @@ static void Command(string[] words)
 
 static GameObject Find(string path) => Scenes.Find(path) ?? throw new ArgumentException("no active object " + path);
 
-static IEnumerable<GameObject> Children(GameObject g) => Scenes.Children(g);
-
 /// <summary>A button: calls that public method of a component on the object.</summary>
 static void Click(GameObject g, string method, string argument)
 {
@@ -72,5 +69,5 @@ static void Print(GameObject g, string indent)
     var image = g.GetComponent<Image>();
     Console.WriteLine(indent + g.name + " " + g.transform.position + (text != null ? " \"" + text.text + "\"" : "")
         + (image != null ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
-    foreach (var child in Children(g)) Print(child, indent + "  ");
+    foreach (var child in Scenes.Children(g)) Print(child, indent + "  ");
 }
