@@ -18,6 +18,7 @@ public class VehicleSelectionController : MonoBehaviour
 
     void OnEnable()
     {
+        levelSelection.SetActive(false);
         ShowVehicle();
     }
 

@@ -125,8 +125,12 @@ public class MenuTests : Play
         Assert.Equal(3, Pref("CurrentTaxi"));
         Assert.True(Shown("LevelSelection") && !Shown("VehicleSelection"));
         Levels.BackButtonClicked();
-        Get<VehicleSelectionController>("VehicleSelection").BackButtonClicked();
-        Assert.True(Shown("DriveSelection"));
+        Assert.True(Shown("VehicleSelection") && !Shown("LevelSelection"));
+        vehicles.SelectButtonClicked();
+        Assert.True(Shown("LevelSelection") && !Shown("VehicleSelection"));
+        Levels.BackButtonClicked();
+        vehicles.BackButtonClicked();
+        Assert.True(Shown("DriveSelection") && !Shown("LevelSelection"));
     }
 
     [Fact]
