@@ -237,11 +237,11 @@ public class GPUIController : MonoBehaviour {
 
 		if (PlayerPrefs.GetInt ("ModeSelection") == 0) {
 
-			CustomAnalytics.logLevelCompleted ("imposible tracks",""+PlayerPrefs.GetInt("CurrentLevel_Challenge",1));
+			CustomAnalytics.logLevelCompleted ("imposible tracks",""+PlayerPrefs.GetInt("CurrentLevel",1));
 
-			// Unlocks the level after the one played, capped at 10; mode 1 below does the same,
-			// capped at 5.
-			PlayerPrefs.SetInt ("LevelUnlocked", PlayerPrefs.GetInt ("CurrentLevel", 1) + 1);
+			// Unlocks the level after the one played unless a later one already is, capped at 10;
+			// mode 1 below does the same, capped at 5.
+			PlayerPrefs.SetInt ("LevelUnlocked", Mathf.Max (PlayerPrefs.GetInt ("LevelUnlocked", 1), PlayerPrefs.GetInt ("CurrentLevel", 1) + 1));
 
             if (PlayerPrefs.GetInt("LevelUnlocked", 1) > 10)
             {
@@ -253,7 +253,7 @@ public class GPUIController : MonoBehaviour {
 
 			CustomAnalytics.logLevelCompleted ("CityStunt", ""+PlayerPrefs.GetInt("CurrentLevel_Challenge",1));
 
-			PlayerPrefs.SetInt ("LevelUnlocked_Challenge", PlayerPrefs.GetInt ("CurrentLevel_Challenge", 1) + 1);
+			PlayerPrefs.SetInt ("LevelUnlocked_Challenge", Mathf.Max (PlayerPrefs.GetInt ("LevelUnlocked_Challenge", 1), PlayerPrefs.GetInt ("CurrentLevel_Challenge", 1) + 1));
             if (PlayerPrefs.GetInt("LevelUnlocked_Challenge", 1) > 5)
             {
                 PlayerPrefs.SetInt("LevelUnlocked_Challenge", 5);
@@ -301,7 +301,7 @@ public class GPUIController : MonoBehaviour {
 		// Freezes play behind the dialog; a video reward or leaving the scene restores it.
 		manageTimeScale(0.001f);
 
-		CustomAnalytics.logLevelFailed ("level failed", ""+PlayerPrefs.GetInt("CurrentLevel_Challenge",1));
+		CustomAnalytics.logLevelFailed ("level failed", ""+PlayerPrefs.GetInt(PlayerPrefs.GetInt ("ModeSelection") == 0 ? "CurrentLevel" : "CurrentLevel_Challenge",1));
 
 		ConsoliGSSUtills.showAd(AdType.Interstitial);
 	}
@@ -512,6 +512,12 @@ public class GPUIController : MonoBehaviour {
 		rcc.ChangeCamera ();
 	}
 
+	void OnDestroy()
+	{
+		ConsoliAds.onRewardedVideoAdShownEvent -= FuelVideoReward;
+		ConsoliAds.onRewardedVideoAdShownEvent -= TimeVideoReward;
+	}
+
 	public void StopAllTimer()
 	{
 		timerStart = false;
@@ -520,7 +526,10 @@ public class GPUIController : MonoBehaviour {
 
 	public void WatchVideoForFuel()
 	{
-		// Subscribe before showing the video; FuelVideoReward removes itself after applying once.
+		// Drops the handlers an unfinished video left, then subscribes before showing the video;
+		// FuelVideoReward removes itself after applying once.
+		ConsoliAds.onRewardedVideoAdShownEvent -= TimeVideoReward;
+		ConsoliAds.onRewardedVideoAdShownEvent -= FuelVideoReward;
 		ConsoliAds.onRewardedVideoAdShownEvent += FuelVideoReward; 
 		ConsoliGSSUtills.showRewardedVideo ();
 		isFuelVideo = false;
@@ -528,6 +537,8 @@ public class GPUIController : MonoBehaviour {
 
 	public void WatchVideoForTime()
 	{
+		ConsoliAds.onRewardedVideoAdShownEvent -= FuelVideoReward;
+		ConsoliAds.onRewardedVideoAdShownEvent -= TimeVideoReward;
 		ConsoliAds.onRewardedVideoAdShownEvent += TimeVideoReward; 
 		ConsoliGSSUtills.showRewardedVideo ();
 		isTimeVideo = false;

@@ -366,8 +366,14 @@ public class LevelSelectionController : MonoBehaviour, IGSSInAppPurchases
         // showing.
         LevelNo = currentLevelSelected;
         Debug.Log("LevelNo " + LevelNo);
+        ConsoliAds.onRewardedVideoAdShownEvent -= PlayWatchVedioLevel;
         ConsoliAds.onRewardedVideoAdShownEvent += PlayWatchVedioLevel;
         ConsoliPELDERIXUtills.showRewardedVideo();
+    }
+
+    void OnDestroy()
+    {
+        ConsoliAds.onRewardedVideoAdShownEvent -= PlayWatchVedioLevel;
     }
 
     public void PlayWatchVedioLevel()

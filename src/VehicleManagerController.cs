@@ -251,7 +251,7 @@ public class VehicleManagerController : MonoBehaviour {
 
     /// <summary>
     /// Cop levels end as "caught" at 5 hits. All other levels end as "busted" at the stored
-    /// strength for the taxi, or 5 if none is stored. The count is never reset, so once the limit
+    /// strength for the mode's chosen taxi, or 5 if none is stored. The count is never reset, so once the limit
     /// is reached every later hit raises TimerOver again.
     /// </summary>
     public void CarHit()
@@ -265,7 +265,7 @@ public class VehicleManagerController : MonoBehaviour {
                 LevelDelegates.Instance.TimerOver("caught");
         }
 
-        else if(carHitCount>=PlayerPrefs.GetInt("Taxi"+currentTaxi+"Strength",5))
+        else if(carHitCount>=PlayerPrefs.GetInt("Taxi"+(PlayerPrefs.GetInt("ModeSelection") == 0 ? currentTaxi : currentTaxi_challenge)+"Strength",5))
         {
             LevelDelegates.Instance.TimerOver("busted");
         }

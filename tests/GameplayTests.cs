@@ -175,6 +175,17 @@ public class GameplayTests : Play
         Assert.Equal(cap, Pref(challenge ? "CurrentLevel_Challenge" : "CurrentLevel"));
     }
 
+    [Theory]
+    [InlineData(false, "LevelUnlocked", 8)]
+    [InlineData(true, "LevelUnlocked_Challenge", 4)]
+    public void ReplayingAnEarlierLevelKeepsTheLaterOnesUnlocked(bool challenge, string key, int unlocked)
+    {
+        PlayerPrefs.SetInt(key, unlocked);
+        StartLevel(2, challenge);
+        Hud.ShowCompleteDialog();
+        Assert.Equal(unlocked, Pref(key));
+    }
+
     [Fact]
     public void Job14_ArrowShowsWhileTheDropOffIsOutOfView()
     {
@@ -203,17 +214,21 @@ public class GameplayTests : Play
         Assert.True(Shown("LevelCompleteDialog"));
     }
 
-    [Fact]
-    public void TheTaxisStrengthInHitsIsBusted()
+    [Theory]
+    [InlineData(false, 2, 7)]
+    [InlineData(true, 1, 9)]
+    public void TheTaxisStrengthInHitsIsBusted(bool challenge, int taxi, int strength)
     {
-        int strength = 7;
-        StartLevel(5, taxi: 2);
+        PlayerPrefs.SetInt("Taxi" + taxi + "Strength", strength);
+        StartLevel(challenge ? 1 : 5, challenge, taxi);
         Drive();
         Park("Pickup1");
         Host.Run(0.5f);
-        Hit(strength - 1, "PoliceCar");
+        // Challenge levels bring no rival, so their hits come as the hit trigger reports them.
+        void Hits(int times) { for (int i = 0; i < times; i++) if (challenge) VehicleDelegates.Instance.CarHit(); else Hit(1, "PoliceCar"); }
+        Hits(strength - 1);
         Assert.True(Shown("DropOff1"));
-        Hit(1, "PoliceCar");
+        Hits(1);
         Assert.False(Shown("DropOff1") || Shown("DropOffs"));
         Get<LevelController>("Levels").customerReachedDestination();
         Assert.False(Shown("LevelCompleteDialog"));

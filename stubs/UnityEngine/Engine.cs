@@ -167,7 +167,8 @@ namespace UnityEngine
         }
 
         /// <summary>Awake then OnEnable for scripts whose object became active in the hierarchy,
-        /// OnDisable for those whose object stopped being, in creation order.</summary>
+        /// OnDisable for those whose object stopped being, and OnDestroy if it was destroyed, in
+        /// creation order.</summary>
         internal static void Refresh(IEnumerable<GameObject> gameObjects)
         {
             if (building) return;
@@ -185,6 +186,7 @@ namespace UnityEngine
                     {
                         b.live = false;
                         if (b.enabled) Send(b, "OnDisable");
+                        if (b.destroyed) Send(b, "OnDestroy");
                         coroutines.RemoveAll(c => c.owner == b);
                     }
                 }
@@ -310,6 +312,11 @@ namespace UnityEngine
         static readonly System.Random random = new System.Random();
         /// <summary>max excluded.</summary>
         public static int Range(int min, int max) => random.Next(min, max);
+    }
+
+    public static class Mathf
+    {
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class SystemInfo
