@@ -42,6 +42,8 @@ public class MainMenuController : MonoBehaviour,IGSSInAppPurchases
     void OnEnable()
     {
         ModeSelectionCanvas.SetActive(false);
+        // Disabling the menu ends allowAgain, so the back key is allowed again here.
+        once = false;
 
     }
     void Update()

@@ -41,6 +41,8 @@ public class TrafficCarController : MonoBehaviour
 
     public void StopMoving()
     {
+        // Ends a random stop's wait, so only StartMoving drives the car on.
+        StopAllCoroutines();
         isDriving = false;
         car.Pause(0);
     }

@@ -153,6 +153,8 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) =>
             StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName, 0).Invoke(this, null));
 
+        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
+
         /// <summary>On scaled time.</summary>
         public void Invoke(string methodName, float time) =>
             Engine.invokes.Add((this, methodName, Engine.time + time));
