@@ -251,8 +251,8 @@ public class VehicleManagerController : MonoBehaviour {
 
     /// <summary>
     /// Cop levels end as "caught" at 5 hits. All other levels end as "busted" at the stored
-    /// strength for the mode's chosen taxi, or 5 if none is stored. The count is never reset, so once the limit
-    /// is reached every later hit raises TimerOver again.
+    /// strength for the mode's chosen taxi, or 5 if none is stored. The count is never reset, so once
+    /// the limit is reached every later hit raises TimerOver again.
     /// </summary>
     public void CarHit()
     {
