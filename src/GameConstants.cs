@@ -16,7 +16,6 @@ public class GameConstants : MonoBehaviour {
 
 	public static int GetCharacterUnlocked (int characterNo){
 		// Characters never written read as 0.
-		int val=PlayerPrefs.GetInt(charcterUnlocked+characterNo, 0);
-		return val;
+		return PlayerPrefs.GetInt(charcterUnlocked+characterNo, 0);
 	}
 }

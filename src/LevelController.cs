@@ -112,7 +112,7 @@ public class LevelController : MonoBehaviour {
 
     void FadeInFadeOut_Effect()
     {
-        GameObject levelLoadFadePanel = Instantiate(levelLoadFadeObj) as GameObject;
+        GameObject levelLoadFadePanel = Instantiate(levelLoadFadeObj);
         levelLoadFadePanel.GetComponent<LevelLoadFade>().FadeAndLoadLevel2(Color.black, 1, true);
     }
 
