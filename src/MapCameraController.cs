@@ -18,7 +18,7 @@ public class MapCameraController : MonoBehaviour
 
     void Start()
     {
-        VehicleDelegates.Instance.VehicleHasSet += GameDelegates_Instance_VehicleSet;
+        VehicleDelegates.Instance.VehicleHasSet += VehicleSet;
     }
 
     void LateUpdate()
@@ -69,12 +69,9 @@ public class MapCameraController : MonoBehaviour
         cam.rect = new Rect(rectX, rectY, rectWidth, rectHeight);
     }
 
-    /// <summary>
-    /// The parameter hides the component's own gameObject property inside this method.
-    /// </summary>
-    void GameDelegates_Instance_VehicleSet(GameObject gameObject)
+    void VehicleSet(GameObject vehicleGO)
     {
-        target = gameObject.transform;
+        target = vehicleGO.transform;
         hasTargetSet = true;
     }
 }

@@ -119,10 +119,10 @@ public class VehicleManagerController : MonoBehaviour {
     private void HandleUserReachedCustomer()
     {
         if (levelModel.isCriminal)
-            StartCoroutine("Hell");
+            StartCoroutine("HideArrow");
     }
 
-    private IEnumerator Hell()
+    private IEnumerator HideArrow()
     {
         yield return new WaitForSeconds(1);
         arrow.SetActive(false);
